@@ -59,8 +59,8 @@ public class GameTime : MonoBehaviour {
 
 		if (min >= 60.0f) 
 		{
-			// Leftover minutes past 60 are dropped, not carried into the next hour.
-			min = 0;
+			// Leftover minutes past 60 carry into the next hour.
+			min -= 60;
 			hrs += 1;
 
 			if(hrs > 23)

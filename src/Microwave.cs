@@ -33,11 +33,10 @@ public class Microwave : MonoBehaviour {
 					trigObjects[i].GetComponent<Food>().Heating();
 				}
 			}
-			// Borrowing a minute sets 60 rather than adding to the leftover, so each rollover
-			// loses the frame's overshoot.
+			// Borrowing a minute adds 60 to the leftover, so the frame's overshoot carries.
 			if(seconds <= 0) {
 				if(minutes > 0) {
-					seconds = 60;
+					seconds += 60;
 					minutes--;
 				} else {
 					seconds = 0;
@@ -62,12 +61,13 @@ public class Microwave : MonoBehaviour {
 	public void MWLeft() {
 		if(!isPlay) {
 			seconds -= 10.0f;
-			// Going below zero clamps to 0 and drops a minute, e.g. 1:05 minus 10 becomes 0:00,
-			// not 0:55.
-			if(seconds <= 0) {
-				seconds = 0;
+			// Going below zero borrows a minute, e.g. 1:05 minus 10 becomes 0:55; at 0:00 it stays.
+			if(seconds < 0) {
 				if(minutes > 0) {
 					minutes--;
+					seconds += 60;
+				} else {
+					seconds = 0;
 				}
 			}
 			UpdateText();
@@ -130,14 +130,9 @@ public class Microwave : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removing while indexing forward skips the entry right after a match, so an object added
-	/// twice may leave one copy.
+	/// Removes every copy, so an object added twice stops heating once it leaves.
 	/// </summary>
 	public void ObjRemove(GameObject obj) {
-		for(int i = 0; i < trigObjects.Count; i++) {
-			if(trigObjects[i] == obj) {
-				trigObjects.RemoveAt(i);
-			}
-		}
+		trigObjects.RemoveAll(o => o == obj);
 	}
 }

@@ -90,5 +90,6 @@ public class PeopleSpawner : MonoBehaviour
 	
 	public void NewPeople()
 	{
+		SpawnPeople(UnityEngine.Random.Range(1, 3), 50.0f);
 	}
 }

@@ -61,6 +61,7 @@ public class PlayerParams : MonoBehaviour
       case 2: playerMoney = PlayerPrefs.GetInt("2_PlayerMoney"); break;
       case 3: playerMoney = PlayerPrefs.GetInt("3_PlayerMoney"); break;
     }
+    if (SceneManager.GetActiveScene().name == "Prison") StartCoroutine(PrisonTimer());
   }
 
   void Update()
@@ -74,6 +75,18 @@ public class PlayerParams : MonoBehaviour
       maxCops = NeedCops() - CopsCount();
       for (int count = maxCops, i = 0; i < count; i++) GetComponent<PeopleSpawner>().SpawnPeople(3, 50f);
       StartCoroutine(CopsSpawnTimer());
+    }
+
+    // Fifty seconds with no new wanted points clear the level and the living cops.
+    if (wantedTimer > 0)
+    {
+      wantedTimer -= Time.deltaTime;
+      if (wantedTimer <= 0)
+      {
+        wantedPoints = 0;
+        wantedLevel = 0;
+        ClearAllCops();
+      }
     }
 
     // Each debug key works only while z is held.
@@ -188,6 +201,7 @@ public class PlayerParams : MonoBehaviour
     if (wantedPoints > 10 && wantedPoints <= 30f) wantedLevel = 2;
     if (wantedPoints > 30 && wantedPoints <= 80f) wantedLevel = 3;
     if (wantedPoints > 80 && wantedPoints <= 200f) wantedLevel = 4;
+    StartCoroutine(AllCopsToMe());
   }
 
   int NeedCops()

@@ -143,7 +143,7 @@ public class Weapons : MonoBehaviour
 			// AddWeapon fills a gun to its maximum first. The saved counts below then overwrite
 			// that.
 			AddWeapon(PlayerPrefs.GetInt(Global.curLevel + "_Weap_" + i));
-			switch (allWeapons[i])
+			switch (PlayerPrefs.GetInt(Global.curLevel + "_Weap_" + i))
 			{
 			case 2:
 				handsRevolver.active = true;
@@ -410,7 +410,7 @@ public class Weapons : MonoBehaviour
 			handsRevolver.active = true;
 			handsRevolver.GetComponent<Gun>().ammoNow = handsRevolver.GetComponent<Gun>().ammoNowMax;
 			handsRevolver.GetComponent<Gun>().ammoAll = handsRevolver.GetComponent<Gun>().ammoAllMax;
-			// The revolver stays shown if it is the current item.
+			// Each gun or ball stays shown if it is the current item.
 			if (allWeapons[currWeapon] != weap)
 			{
 				handsRevolver.active = false;
@@ -420,29 +420,44 @@ public class Weapons : MonoBehaviour
 			handsAK.active = true;
 			handsAK.GetComponent<Gun>().ammoNow = handsAK.GetComponent<Gun>().ammoNowMax;
 			handsAK.GetComponent<Gun>().ammoAll = handsAK.GetComponent<Gun>().ammoAllMax;
-			handsAK.active = false;
+			if (allWeapons[currWeapon] != weap)
+			{
+				handsAK.active = false;
+			}
 			break;
 		case 4:
 			handsShotgun.active = true;
 			handsShotgun.GetComponent<Gun>().ammoNow = handsShotgun.GetComponent<Gun>().ammoNowMax;
 			handsShotgun.GetComponent<Gun>().ammoAll = handsShotgun.GetComponent<Gun>().ammoAllMax;
-			handsShotgun.active = false;
+			if (allWeapons[currWeapon] != weap)
+			{
+				handsShotgun.active = false;
+			}
 			break;
 		case 6:
 			handsPistol.active = true;
 			handsPistol.GetComponent<Gun>().ammoNow = handsPistol.GetComponent<Gun>().ammoNowMax;
 			handsPistol.GetComponent<Gun>().ammoAll = handsPistol.GetComponent<Gun>().ammoAllMax;
-			handsPistol.active = false;
+			if (allWeapons[currWeapon] != weap)
+			{
+				handsPistol.active = false;
+			}
 			break;
 		case 7:
 			handsGrenade.active = true;
 			handsGrenade.GetComponent<HandsBall>().ballCount++;
-			handsGrenade.active = false;
+			if (allWeapons[currWeapon] != weap)
+			{
+				handsGrenade.active = false;
+			}
 			break;
 		case 16:
 			handsBasketballBall.active = true;
 			handsBasketballBall.GetComponent<HandsBall>().ballCount++;
-			handsBasketballBall.active = false;
+			if (allWeapons[currWeapon] != weap)
+			{
+				handsBasketballBall.active = false;
+			}
 			break;
 		}
 		// Adding id 15 in "Town 7" or id 19 in "Home" completes mission 1 or 3. This happens on
