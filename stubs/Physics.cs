@@ -1,5 +1,5 @@
 // Stand-in for Unity's physics, kept plain: every collider is an axis-aligned box, rigidbodies move by their
-// velocity (no gravity, no drag), triggers and collisions send their messages, particle streams are rays,
+// velocity (no gravity, no drag; under an enabled Animator the animation holds them), triggers and collisions send their messages, particle streams are rays,
 // navmesh agents walk straight. Not a physics engine.
 using System;
 using System.Collections.Generic;
@@ -191,6 +191,12 @@ namespace UnityEngine
             var all = Host.objects.ToList();
             foreach (var rb in all.SelectMany(o => o.GetComponents<Rigidbody>()).Where(r => !r.isKinematic && r.gameObject.activeInHierarchy))
             {
+                if (rb.GetComponentInParent<Animator>() is Animator anim && anim.isActiveAndEnabled)
+                {
+                    // An enabled Animator above a body holds its pose: the animation, not physics, moves it.
+                    rb.velocity = rb.angularVelocity = Vector3.zero;
+                    continue;
+                }
                 rb.transform.position += rb.velocity * dt;
                 if (rb.angularVelocity.sqrMagnitude > 0)
                     rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * dt * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
