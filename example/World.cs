@@ -85,6 +85,7 @@ public static class World
         people.policeScreams = Clips("policeScreams");
         people.laughs = Clips("laughs");
         Clip(root, "Hit", "isHit", 1f, hitEvent, "EndAttack");
+        Clip(root, "GetUp", "GetUpFromBack", 1f, "ToLive");
         Add<NavMeshAgent>(root);
         Add<AudioSource>(root);
         Add<RagdollHelper>(root);
@@ -373,7 +374,7 @@ public static class World
         chickenScript.chickenModel = Box(Obj("ChickenModel", 0, 0, 0, chicken), 0.4f, 0.4f, 0.4f, true);
         Body(chickenScript.chickenModel, true);
         Add<HitBox>(Box(Obj("ChickenHitBox", 0, 0.55f, 0, chicken, "HitBox"), 0.8f, 0.3f, 0.8f));
-        chickenScript.chickenNodes = new[] { Obj("ChickenNode1", -33, 0.5f, 30), Obj("ChickenNode2", -27, 0.5f, 30) };
+        chickenScript.chickenNodes = new[] { Obj("ChickenNode1", -35, 0.5f, 30), Obj("ChickenNode2", -25, 0.5f, 30) };
         chickenScript.firePrefab = fire;
         chickenScript.chickenCry = Clip("chickenCry");
         Add<Animator>(chicken);
@@ -447,8 +448,8 @@ public static class World
         Add<WindTower>(Obj("WindTower", -13, 5, 40));
         var lights = Obj("EmergencyLights", -10, 2, 40);
         var emergency = Add<EmergencyLights>(lights);
-        emergency.redLight = Obj("RedLight", -0.2f, 0, 0, lights);
-        emergency.blueLight = Obj("BlueLight", 0.2f, 0, 0, lights);
+        emergency.redLight = Inactive(Obj("RedLight", -0.2f, 0, 0, lights));
+        emergency.blueLight = Inactive(Obj("BlueLight", 0.2f, 0, 0, lights));
         Add<Light>(emergency.redLight);
         Add<Light>(emergency.blueLight);
         emergency.isAutoRun = true;

@@ -12,8 +12,9 @@ public class Interaction : MonoBehaviour {
 		mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// LateUpdate, so that a script that takes E in its own Update (DoorTrigger getting out of the
+	// car) does not see the same press as a use made here.
+	void LateUpdate () {
 		if(Input.GetKeyDown(KeyCode.E) && !GetComponent<Pause>().isPause) {
 			RaycastHit hit;
 			Ray ray = new Ray(mainCamera.transform.position, mainCamera.transform.TransformDirection(Vector3.forward) * 2f);

@@ -140,13 +140,22 @@ public class UltimateOrbitCamera : MonoBehaviour
     }
 }
 
-/// <summary>Switches its object between animation and ragdoll: ragdolled turns the Animator off.</summary>
+/// <summary>Switches its object between animation and ragdoll: ragdolled turns the Animator off; back on, it
+/// sets GetUpFromBack for the get-up animation, as the script does.</summary>
 public class RagdollHelper : MonoBehaviour
 {
     bool state;
     public bool ragdolled
     {
         get => state;
-        set { state = value; GetComponent<Animator>().enabled = !value; }
+        set
+        {
+            bool getUp = state && !value;
+            state = value;
+            GetComponent<Animator>().enabled = !value;
+            if (getUp) GetComponent<Animator>().SetBool("GetUpFromBack", true);
+        }
     }
+
+    void LateUpdate() => GetComponent<Animator>().SetBool("GetUpFromBack", false);
 }
