@@ -60,7 +60,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public AudioClip(string name) { this.name = name; }
-        public float length => 1f;
     }
 
     public class AudioSource : Behaviour
@@ -87,7 +86,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public Color backgroundColor;
-        public float fieldOfView = 60f;
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
     }
 
@@ -130,8 +128,6 @@ namespace UnityEngine
         public Material material { get => mat ?? (mat = new Material(null) { name = name + " (Instance)" }); set => mat = value; }
     }
 
-    public class MeshRenderer : Renderer { }
-
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
 
     public class Texture : Object
@@ -146,7 +142,6 @@ namespace UnityEngine
         readonly Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
         public void Apply() { }
     }
 

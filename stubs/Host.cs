@@ -41,8 +41,6 @@ namespace UnityEngine
             Cursor.visible = true; Cursor.lockState = CursorLockMode.None;
         }
 
-        public static GameObject Find(string name) => Objects.FirstOrDefault(o => o.name == name);
-
         /// <summary>Replaces the scene now: every object goes, the named scene is built and becomes active.</summary>
         public static void Load(string name)
         {
@@ -254,16 +252,13 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
-        internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
+        internal static void Reset() { deltaTime = time = 0; timeScale = 1; fixedDeltaTime = 0.02f; frameCount = 0; }
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt; unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime; frameCount++;
         }
     }
@@ -271,7 +266,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName => Host.SceneName;
-        public static bool isPlaying => true;
         public static void LoadLevel(string name) => Host.RequestLoad(name);
         public static void Quit() => Host.QuitRequested = true;
     }
@@ -311,7 +305,6 @@ namespace UnityEngine
     public static class QualitySettings
     {
         static int level = 5;
-        public static string[] names => new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
         public static int GetQualityLevel() => level;
         public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Mathf.Clamp(index, 0, 5);
     }
@@ -333,7 +326,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static Scene GetActiveScene() => new Scene { name = Host.SceneName };
-        public static void LoadScene(string sceneName) => Host.RequestLoad(sceneName);
     }
 }
 

@@ -47,10 +47,8 @@ namespace UnityEngine
         public float radius = 0.5f;
         public float height = 2f;
         public float stepOffset = 0.3f;
-        public bool isGrounded => true;
         internal override Vector3 LocalSize => new Vector3(radius * 2, Mathf.Max(height, radius * 2), radius * 2);
         public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.Below; }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
     }
 
     public class Rigidbody : Component
@@ -58,7 +56,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
-        public bool useGravity = true;
         public bool freezeRotation;
         public float mass = 1f;
         public float maxAngularVelocity = 7f;
@@ -120,9 +117,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => gameObject.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public static class Physics
@@ -231,9 +225,8 @@ namespace UnityEngine
                     if (trigger) { a.gameObject.SendMessage("OnTriggerEnter", b); b.gameObject.SendMessage("OnTriggerEnter", a); }
                     else
                     {
-                        Vector3 rel = (a.attachedRigidbody?.velocity ?? Vector3.zero) - (b.attachedRigidbody?.velocity ?? Vector3.zero);
-                        a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b, relativeVelocity = rel });
-                        b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a, relativeVelocity = -rel });
+                        a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
+                        b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
                     }
                 }
             foreach (var (a, b) in touching.Where(p => !now.Contains(p)).ToList())
@@ -263,7 +256,6 @@ namespace UnityEngine.AI
         public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
         public void Stop() => isStopped = true;
         public void Resume() => isStopped = false;
-        public float remainingDistance => hasPath ? Vector3.Distance(Flat(transform.position), Flat(destination)) : 0;
         static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 
         internal void Walk(float dt)

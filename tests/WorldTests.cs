@@ -187,7 +187,7 @@ public class WorldTests : GameTest
         Use("Door");
         Wait(1);
         Assert.True(door.GetComponent<Door>().open);
-        Assert.True(Quaternion.Angle(Quaternion.identity, door.transform.rotation) > 80);
+        Assert.InRange(door.transform.eulerAngles.y, 80, 91);
         Press(KeyCode.E);
         Assert.False(door.GetComponent<Door>().open);
 
