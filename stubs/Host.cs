@@ -72,7 +72,6 @@ namespace UnityEngine
         public static void Step(float dt = 0.02f)
         {
             Time.Advance(dt);
-            RunStarts();
             if (Time.timeScale > 0)
             {
                 Broadcast("FixedUpdate");

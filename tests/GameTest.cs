@@ -50,6 +50,13 @@ public abstract class GameTest
     protected static void Goto(string name, float distance = 1.5f) { Program.Goto(Find(name), distance); Host.Step(); }
     protected static void Use(string name) { Goto(name); Press(KeyCode.E); }
     protected static void Look(string name) { Program.Look(Find(name)); Host.Step(); }
+    /// <summary>One shot, aimed at the target where one is given, then the gun's delay.</summary>
+    protected static void Shoot(GameObject target = null)
+    {
+        if (target != null) Program.Look(target);
+        Press(KeyCode.Mouse0);
+        Wait(0.2f);
+    }
     /// <summary>Puts the item with this id in hand, as scrolling to it does.</summary>
     protected static void Hold(int item)
     {

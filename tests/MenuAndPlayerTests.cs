@@ -15,16 +15,11 @@ public class MenuAndPlayerTests : GameTest
     static Gun Revolver => Get<Gun>("Revolver");
     static string Money => Player.moneyText.text;
 
-    static void Shoot(int shots)
-    {
-        for (int i = 0; i < shots; i++) { Press(KeyCode.Mouse0); Wait(0.2f); }
-    }
-
     static void KillMan()
     {
         Hold(2);
         var man = Get<People>("Man");
-        for (int i = 0; i < 6 && !man.isDead; i++) { Look("Man"); Shoot(1); }
+        for (int i = 0; i < 6 && !man.isDead; i++) Shoot(Find("Man"));
         Assert.True(man.isDead);
     }
 
@@ -98,7 +93,7 @@ public class MenuAndPlayerTests : GameTest
         Scene("Home");
         Use("Money");
         Hold(2);
-        Shoot(1);
+        Shoot();
         Use("FloppyDisk");
         Assert.True(Find("SavePanel").activeSelf && Get<MainMenu>("Scripts").isMenu);
         Click("MainMenu.LoadGame", 2);
@@ -160,7 +155,7 @@ public class MenuAndPlayerTests : GameTest
         Scene("Home");
         Hold(2);
         Look("Man");
-        Shoot(1);
+        Shoot();
         Assert.Equal(3, Get<People>("Man").peopleMode);
         for (int i = 0; i < 500 && Player.playerHealth == 100; i++) Host.Step();
         Assert.InRange(Player.playerHealth, 76, 85);
@@ -285,7 +280,7 @@ public class MenuAndPlayerTests : GameTest
     {
         Scene("Home");
         Hold(2);
-        Shoot(3);
+        for (int i = 0; i < 3; i++) Shoot();
         Click("MainMenu.SaveGame", 1);
         Scene("SmallTown", curLevel: 1);
         Assert.Equal(new[] { 0, 1, 8, 11, 19, 2 }, Weapons.GetMyWeapons());

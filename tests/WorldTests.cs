@@ -9,13 +9,6 @@ public class WorldTests : GameTest
     static People[] Walkers => Host.Objects.Where(o => o.name == "Pedestrian(Clone)").Select(o => o.GetComponent<People>()).ToArray();
     static Microwave Microwave => Get<Microwave>("Microwave");
 
-    static void Shoot(GameObject target)
-    {
-        Program.Look(target);
-        Press(KeyCode.Mouse0);
-        Wait(0.2f);
-    }
-
     static void Buttons(string name, int times)
     {
         Goto(name);
