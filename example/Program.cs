@@ -46,6 +46,7 @@ public static class Program
                 Host.SetAxis(arg.Substring(0, cut), float.Parse(arg.Substring(cut + 1)));
                 break;
             case "click": Click(args[0], args.Length > 1 ? int.Parse(args[1]) : (int?)null); break;
+            case "slider": Find(args[0]).GetComponent<Slider>().value = float.Parse(args[1]); break;
             case "goto": Goto(Find(args[0]), args.Length > 1 ? float.Parse(args[1]) : 1.5f); break;
             case "look": Look(Find(arg)); break;
             case "wait": Host.Run(float.Parse(arg)); return;

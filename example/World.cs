@@ -373,7 +373,9 @@ public static class World
         var chickenScript = Add<Chicken>(chicken);
         chickenScript.chickenModel = Box(Obj("ChickenModel", 0, 0, 0, chicken), 0.4f, 0.4f, 0.4f, true);
         Body(chickenScript.chickenModel, true);
-        Add<HitBox>(Box(Obj("ChickenHitBox", 0, 0.55f, 0, chicken, "HitBox"), 0.8f, 0.3f, 0.8f));
+        var chickenHitBox = Box(Obj("ChickenHitBox", 0, 0.55f, 0, chicken, "HitBox"), 0.8f, 0.3f, 0.8f);
+        Add<HitBox>(chickenHitBox);
+        Body(chickenHitBox, false);
         chickenScript.chickenNodes = new[] { Obj("ChickenNode1", -35, 0.5f, 30), Obj("ChickenNode2", -25, 0.5f, 30) };
         chickenScript.firePrefab = fire;
         chickenScript.chickenCry = Clip("chickenCry");
@@ -399,6 +401,7 @@ public static class World
         Add<Car>(car);
         Body(car, true);
         var carDoor = Box(Obj("CarDoor", -1.3f, 0.75f, 0, car, "CarDoor"), 0.2f, 1, 1);
+        if (Host.SceneName == "Home" || Host.SceneName == "Town 7") Inactive(carDoor); // the missions free it
         var doorTrigger = Add<DoorTrigger>(carDoor);
         doorTrigger.car = car;
         doorTrigger.playerSpawn = Obj("CarSeat", -0.5f, 0.2f, 0, car);
@@ -414,7 +417,7 @@ public static class World
 
         // Third row (z 40): the motel, the friend, the house, scenery
         tasks.motelBed = Box(Obj("MotelBed", -50, 0.5f, 40, null, "MotelBed"), 1, 0.5f, 2);
-        var motelDoor = Box(Obj("MotelDoor", -46, 1, 40, null, "MotelDoor"), 1, 2, 0.2f);
+        var motelDoor = Box(Obj("MotelDoor", -46, 1, 40), 1, 2, 0.2f); // each sleep tags it
         var motelDoorScript = Add<MotelDoor>(motelDoor);
         Add<Door>(motelDoor);
         Add<AudioSource>(motelDoor);

@@ -181,23 +181,25 @@ public class MainMenu : MonoBehaviour {
 
 	/// <summary>
 	/// A slot counts as used only if its money key exists; empty slots and numbers outside 1 to 3
-	/// load nothing, but curLevel is still overwritten.
+	/// load nothing and leave curLevel as it was.
 	/// </summary>
 	public void LoadGame(int saveNum) {
-		Global.curLevel = saveNum;
 		switch(saveNum) {
 			case 1:
 				if (PlayerPrefs.HasKey("1_PlayerMoney")) {
+					Global.curLevel = saveNum;
 					Application.LoadLevel("Town");
 				}
 				break;
 			case 2:
 				if (PlayerPrefs.HasKey("2_PlayerMoney")) {
+					Global.curLevel = saveNum;
 					Application.LoadLevel("Town");
 				}
 				break;
 			case 3:
 				if (PlayerPrefs.HasKey("3_PlayerMoney")) {
+					Global.curLevel = saveNum;
 					Application.LoadLevel("Town");
 				}
 				break;
@@ -215,9 +217,9 @@ public class MainMenu : MonoBehaviour {
 		PlayerPrefs.SetInt(saveNum + "_PlayerMoney", GetComponent<PlayerParams>().playerMoney);
 		//Save weapons
 		int[] weapons = GetComponent<Weapons>().GetMyWeapons();
-		// Clears ten weapon entries first so a smaller inventory does not leave old weapons in the
-		// slot; more than ten weapons would leave extras from an older save behind.
-		for(int i = 0; i < 10; i++) {
+		// Clears every weapon entry first so a smaller inventory does not leave old weapons in the
+		// slot.
+		for(int i = 0; i < Weapons.maxWeapons; i++) {
 			PlayerPrefs.DeleteKey(saveNum + "_Weap_" + i.ToString());
 			PlayerPrefs.DeleteKey(saveNum + "_Weap_" + i.ToString() + "_AmmoNow");
 			PlayerPrefs.DeleteKey(saveNum + "_Weap_" + i.ToString() + "_AmmoAll");

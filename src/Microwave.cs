@@ -78,12 +78,12 @@ public class Microwave : MonoBehaviour {
 
 	public void MWRight() {
 		if(!isPlay) {
-			// At 5 minutes no more seconds are added, capping the time at 5:00.
+			// At 5 minutes no more seconds are added; past a minute the leftover seconds carry.
 			if(minutes < 5) {
 				seconds += 10.0f;
 			}
 			if(seconds >= 60) {
-				seconds = 0;
+				seconds -= 60;
 				minutes++;
 			}
 			UpdateText();

@@ -55,6 +55,7 @@ public class PissingMan : MonoBehaviour
 		gameScripts.GetComponent<Pause>().PauseOn();
 		mainCamera.GetComponent<Blur>().enabled = true;
 		manCanvas.active = true;
+		gameScripts.GetComponent<Dialogues>().isDialogue = true;
 	}
 
 	public void DialogClose()
@@ -62,6 +63,7 @@ public class PissingMan : MonoBehaviour
 		manCanvas.active = false;
 		gameScripts.GetComponent<Pause>().PauseOff();
 		mainCamera.GetComponent<Blur>().enabled = false;
+		gameScripts.GetComponent<Dialogues>().isDialogue = false;
 	}
 
     /// <summary>

@@ -287,9 +287,15 @@ public class Tasks : MonoBehaviour {
 	if(knockRounds == 3) 
 	{
 	motelMan.active = true;
-	motelMan.GetComponent<People>().SetWait();
+	StartCoroutine(ManWaits());
 	}
 	
+	}
+
+	// The man's own Start sets him walking, so he is told to wait once it has run, a frame later.
+	IEnumerator ManWaits(){
+	yield return null;
+	motelMan.GetComponent<People>().SetWait();
 	}
 	
 	public void ManKilled(){

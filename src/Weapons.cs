@@ -64,6 +64,11 @@ public class Weapons : MonoBehaviour
 	/// </summary>
 	private List<int> allWeapons = new List<int>();
 
+	/// <summary>
+	/// Item ids run 0 to 19, so a save holds at most this many items.
+	/// </summary>
+	public const int maxWeapons = 20;
+
 	public AudioClip[] funSound;
 
 	public AudioClip spit;
@@ -131,10 +136,10 @@ public class Weapons : MonoBehaviour
 		{
 			AddWeapon(19);
 		}
-		// Restores up to ten saved items for this level. Keys follow "<curLevel>_Weap_<i>", with
+		// Restores every saved item for this level. Keys follow "<curLevel>_Weap_<i>", with
 		// "_AmmoNow" and "_AmmoAll" added for the counts. For example, curLevel 2 gives
 		// "2_Weap_0_AmmoNow". A missing index is skipped.
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < maxWeapons; i++)
 		{
 			if (!PlayerPrefs.HasKey(Global.curLevel + "_Weap_" + i))
 			{

@@ -7,7 +7,8 @@ using UnityEngine;
 namespace UnityStandardAssets.Characters.FirstPerson
 {
     /// <summary>Walks the player through its CharacterController from the Horizontal/Vertical axes (run speed
-    /// while LeftShift is held) and turns it with Mouse X.</summary>
+    /// while LeftShift is held) and turns it with Mouse X; while enabled it keeps the camera at its starting
+    /// place on the player.</summary>
     [RequireComponent(typeof(CharacterController))]
     public class FirstPersonController : MonoBehaviour
     {
@@ -15,9 +16,18 @@ namespace UnityStandardAssets.Characters.FirstPerson
         public float m_RunSpeed = 10f;
         public float m_TurnSpeed = 2f;
         public float m_DrunkTime;
+        Transform m_Camera;
+        Vector3 m_CameraPosition;
+
+        void Start()
+        {
+            m_Camera = Camera.main.transform;
+            m_CameraPosition = m_Camera.localPosition;
+        }
 
         void Update()
         {
+            m_Camera.localPosition = m_CameraPosition;
             Vector3 move = transform.forward * Input.GetAxis("Vertical") + transform.right * Input.GetAxis("Horizontal");
             if (m_DrunkTime > 0)
             {

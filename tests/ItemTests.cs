@@ -224,6 +224,7 @@ public class ItemTests : GameTest
         Assert.True(Find("Task2Line").activeSelf);
         Assert.True(Gone("Funnel"));
         Assert.False(Get<Rigidbody>("Car").isKinematic);
+        Assert.True(Find("CarDoor").activeSelf);
     }
 
     [Fact]

@@ -94,6 +94,8 @@ public class MenuAndPlayerTests : GameTest
         Use("Money");
         Hold(2);
         Shoot();
+        foreach (int item in new[] { 3, 4, 5, 6, 7, 9, 10, 13, 15, 16, 17, 18, 19 }) Weapons.AddWeapon(item);
+        PlayerPrefs.SetInt("2_Weap_19", 14); // left by an older save of twenty items
         Use("FloppyDisk");
         Assert.True(Find("SavePanel").activeSelf && Get<MainMenu>("Scripts").isMenu);
         Click("MainMenu.LoadGame", 2);
@@ -108,11 +110,13 @@ public class MenuAndPlayerTests : GameTest
         Assert.Equal("Empty", Text("Save1"));
         Click("MainMenu.LoadGame", 1);
         Assert.Equal("Home", Host.SceneName);
+        Assert.Equal(0, Global.curLevel);
         Click("MainMenu.LoadGame", 2);
         Host.Step();
         Assert.Equal("Town", Host.SceneName);
         Assert.Equal("25$", Money);
-        Assert.Contains(2, Weapons.GetMyWeapons());
+        Assert.Equal(18, Weapons.GetMyWeapons().Length);
+        Assert.DoesNotContain(14, Weapons.GetMyWeapons());
         Assert.Equal((5, 36), (Revolver.ammoNow, Revolver.ammoAll));
     }
 

@@ -124,7 +124,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void MicrowaveMinuteRolloverKeepsTheFramesOvershoot()
+    public void MicrowaveMinuteRolloversKeepTheLeftoverSeconds()
     {
         Scene("Home");
         Buttons("MWRight", 6);
@@ -133,6 +133,9 @@ public class WorldTests : GameTest
         Wait(29.84f);
         // 30.14 s after 1:00 with the first minute rolled over in a 0.3 s frame: 29.86 s left
         Assert.Equal("0:29", Text("MicrowaveText"));
+        Buttons("MWStop", 1);
+        Buttons("MWRight", 4);
+        Assert.Equal("1:09", Text("MicrowaveText"));
     }
 
     [Fact]
@@ -296,6 +299,8 @@ public class WorldTests : GameTest
         Assert.True(Get<Door>("MotelDoor").open);
         Assert.True(man.activeSelf);
         Assert.Equal("Untagged", bed.tag);
+        Wait(2);
+        Assert.Equal(5, man.GetComponent<People>().peopleMode);
 
         Hold(2);
         Shoot(man.transform.Find("Head").gameObject);
@@ -312,6 +317,8 @@ public class WorldTests : GameTest
     {
         Scene("RoadsPrison");
         Use("PissingMan");
+        Press(KeyCode.Escape);
+        Assert.False(Get<MainMenu>("Scripts").isMenu);
         Assert.Equal(0, Time.timeScale);
         Assert.True(Find("ManCanvas").activeSelf);
         Click("PissingMan.Button1");
