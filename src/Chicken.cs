@@ -102,8 +102,8 @@ public class Chicken : MonoBehaviour {
 		agent.Resume();
 
 		anim.SetBool("isIdle", false);
-		anim.SetBool("isWalk", true);
-		anim.SetBool("isRun", false);
+		anim.SetBool("isWalk", false);
+		anim.SetBool("isRun", true);
 	}
 
 	public void SetDestObj(){

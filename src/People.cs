@@ -65,7 +65,7 @@ public class People : MonoBehaviour
 		}
 		foreach(Rigidbody child in phChild)
 		{
-			child.isKinematic = false;
+			child.isKinematic = true;
 		}
 		startPos = transform.position;
 		transform.position = startPos;

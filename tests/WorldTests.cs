@@ -27,6 +27,8 @@ public class WorldTests : GameTest
         Wait(0.5f);
         Assert.Equal(1, runner.peopleMode);
         Assert.NotEqual(start, runner.transform.position);
+        Rigidbody head = runner.transform.Find("Head").GetComponent<Rigidbody>();
+        Assert.True(head.isKinematic);
 
         Hold(6);
         Shoot(fighter.gameObject);
@@ -36,6 +38,7 @@ public class WorldTests : GameTest
         Assert.Equal(2, runner.peopleMode);
         Shoot(runner.transform.Find("Head").gameObject);
         Assert.True(runner.isDead);
+        Assert.False(head.isKinematic);
         Assert.Equal(3, Host.Objects.Count(o => o.name == "Coin(Clone)"));
 
         Wait(9.5f);
