@@ -156,7 +156,7 @@ public class Chicken : MonoBehaviour {
 			SetRunFromMe();
 			// The fire is not parented to the chicken, so Update moves it to 1.2 units above the
 			// chicken every frame.
-			fireObj = Instantiate(firePrefab, new Vector3(transform.position.x, transform.position.y+1.2f, transform.position.z), transform.rotation) as GameObject;
+			fireObj = Instantiate(firePrefab, new Vector3(transform.position.x, transform.position.y+1.2f, transform.position.z), transform.rotation);
 		}
 	}
 

@@ -323,7 +323,7 @@ public class People : MonoBehaviour
             for(int i = 0, drops = 3; i < drops; i ++)
             {
                 // Coins appear 2 units above the body so they fall clear of the ragdoll.
-                GameObject obj = (GameObject)Instantiate(money, new Vector3(transform.position.x, transform.position.y + 2, transform.position.z), transform.rotation);
+                GameObject obj = Instantiate(money, new Vector3(transform.position.x, transform.position.y + 2, transform.position.z), transform.rotation);
                 obj.GetComponent<Rigidbody>().AddForce(transform.up * 1.0f, ForceMode.Impulse);
 				obj.GetComponent<Rigidbody>().AddTorque(5.0f, 5.0f, 5.0f, ForceMode.Impulse);
             }

@@ -51,12 +51,12 @@ public class PeopleSpawner : MonoBehaviour
 				{
 					if (type == 1 || type == 2)
 					{
-						GameObject newPeople = (GameObject)Instantiate(people[UnityEngine.Random.Range(0, people.Length)], nodes[k].transform.position, transform.rotation);
+						GameObject newPeople = Instantiate(people[UnityEngine.Random.Range(0, people.Length)], nodes[k].transform.position, transform.rotation);
 						newPeople.GetComponent<People>().peopleType = type;
 					}
 					if (type == 3)
 					{
-						GameObject newCop = (GameObject)Instantiate(cop, nodes[k].transform.position, transform.rotation);
+						GameObject newCop = Instantiate(cop, nodes[k].transform.position, transform.rotation);
 						newCop.GetComponent<People>().peopleType = type;
 					}
 					// Advances past the used node before leaving the loop.
