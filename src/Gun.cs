@@ -130,8 +130,6 @@ public class Gun : MonoBehaviour
                         {
                             component.isKinematic = false;
                         }
-                        MeshCollider[] meshComponents = hit.collider.gameObject.transform.parent.GetComponentsInChildren<MeshCollider>();
-                        Transform[] transformComponents = hit.collider.gameObject.transform.parent.GetComponentsInChildren<Transform>();
                         if (hit.collider.gameObject.transform.parent.transform.parent.GetComponent<Renderer>())
                             hit.collider.gameObject.transform.parent.transform.parent.GetComponent<Renderer>().enabled = false;
                     }

@@ -54,7 +54,6 @@ public class GunShake : MonoBehaviour
     IEnumerator PosToInit()
     {
         isToInit = true;
-        Vector3 thisPos = gameObject.transform.localPosition;
         float t = 0;
         while (gameObject.transform.localPosition != initPos)
         {

@@ -43,7 +43,6 @@ public class Hand : MonoBehaviour
     public void PeopleHit()
     {
         RaycastHit hit;
-        Ray gunRay = new Ray(mainCamera.transform.position, mainCamera.transform.TransformDirection(Vector3.forward) * 2);
         // A sphere of radius 0.5 is swept up to 2 units ahead of the camera, which forgives
         // imprecise aim. Only the first collider is hit. Melee hits pass false to HitMe where guns
         // pass true.

@@ -56,8 +56,6 @@ public class HandsGas : MonoBehaviour
     /// </summary>
     public void GasHit()
     {
-        Ray ray = new Ray(mainCamera.transform.position, mainCamera.transform.TransformDirection(Vector3.forward) * 2f);
-
         GetComponent<AudioSource>().PlayOneShot(jet, 2.0F);
 
         

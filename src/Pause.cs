@@ -18,7 +18,6 @@ public class Pause : MonoBehaviour {
 		// Resets timeScale because a scene may be loaded from the paused menu, where it was left
 		// at 0.
 		Time.timeScale = 1;
-		Time.timeScale = 1;
 		if(Application.loadedLevelName != "MainMenu") {
 			Cursor.lockState = CursorLockMode.Locked;
 			Cursor.visible = false;

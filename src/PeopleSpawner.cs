@@ -19,9 +19,6 @@ public class PeopleSpawner : MonoBehaviour
 	{
 		nodes = GameObject.FindGameObjectsWithTag("PeopleNode");
 		player = GameObject.FindGameObjectWithTag("Player");
-
-		// Максимум пешеходов
-		int maxPlay = maxPeople;
 	}
 
 	void Update ()

@@ -73,7 +73,7 @@ public class PlayerParams : MonoBehaviour
     {
       isCopsTimer = true;
       maxCops = NeedCops() - CopsCount();
-      for (int count = maxCops, i = 0; i < count; i++) GetComponent<PeopleSpawner>().SpawnPeople(3, 50f);
+      for (int i = 0; i < maxCops; i++) GetComponent<PeopleSpawner>().SpawnPeople(3, 50f);
       StartCoroutine(CopsSpawnTimer());
     }
 

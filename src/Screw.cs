@@ -27,7 +27,6 @@ public class Screw : MonoBehaviour {
 		{
 			isScrewed = false;
 			GetComponent<AudioSource>().PlayOneShot(screwSnd, 1f);
-			isScrewed = false;
 			washbasin.GetComponent<MetalWashbasin>().RemoveScrew();
 		}
 	}

@@ -9,6 +9,6 @@ public class WindTower : MonoBehaviour
 	private void Update()
 	{
 		// Uses deltaTime, so it turns about 10 degrees per second around its local Z axis.
-		base.transform.Rotate(Vector3.forward * 10f * Time.deltaTime);
+		transform.Rotate(Vector3.forward * 10f * Time.deltaTime);
 	}
 }
