@@ -331,12 +331,12 @@ public class MainMenu : MonoBehaviour {
 		XmlDocument xDoc = new XmlDocument ();
 		XmlNode confNode = xDoc.CreateElement ("Config");
 		xDoc.AppendChild(confNode);
-		XmlNode testNode = xDoc.CreateElement ("Sensitivity");
-		testNode.InnerText = mouseSlider.GetComponent<Slider>().value.ToString();
-		confNode.AppendChild(testNode);
-		testNode = xDoc.CreateElement ("Volume");
-		testNode.InnerText = volumeSlider.GetComponent<Slider>().value.ToString();
-		confNode.AppendChild(testNode);
+		XmlNode optionNode = xDoc.CreateElement ("Sensitivity");
+		optionNode.InnerText = mouseSlider.GetComponent<Slider>().value.ToString();
+		confNode.AppendChild(optionNode);
+		optionNode = xDoc.CreateElement ("Volume");
+		optionNode.InnerText = volumeSlider.GetComponent<Slider>().value.ToString();
+		confNode.AppendChild(optionNode);
 		xDoc.Save ("Data/Config.xml");
 
 		AudioListener.volume = volumeSlider.GetComponent<Slider>().value;

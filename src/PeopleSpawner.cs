@@ -26,11 +26,11 @@ public class PeopleSpawner : MonoBehaviour
 		if (!isSpawnTimer)
 		{
 			isSpawnTimer = true;
-			GameObject[] pepsCount = GameObject.FindGameObjectsWithTag("People");
+			GameObject[] peoples = GameObject.FindGameObjectsWithTag("People");
 
 			// Checked every 0.5 s; spawns at most one person per check, of type 1 or 2 since the
 			// int maximum is excluded.
-			if (pepsCount.Length < maxPeople)
+			if (peoples.Length < maxPeople)
 				SpawnPeople(UnityEngine.Random.Range(1, 3), 50.0f);
 			StartCoroutine(SpawnTimer());
 		}

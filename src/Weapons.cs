@@ -230,12 +230,12 @@ public class Weapons : MonoBehaviour
 			isFunTimer = true;
 			GetComponent<AudioSource>().PlayOneShot(funSound[UnityEngine.Random.Range(0, funSound.Length)], 0.7f);
 			StartCoroutine(FunSoundTimer());
-			GameObject[] array = GameObject.FindGameObjectsWithTag("People");
-			for (int i = 0; i < array.Length; i++)
+			GameObject[] peoples = GameObject.FindGameObjectsWithTag("People");
+			for (int i = 0; i < peoples.Length; i++)
 			{
-				if (Vector3.Distance(array[i].transform.position, player.transform.position) < 10f)
+				if (Vector3.Distance(peoples[i].transform.position, player.transform.position) < 10f)
 				{
-					array[i].GetComponent<People>().BurpReaction(player);
+					peoples[i].GetComponent<People>().BurpReaction(player);
 				}
 			}
 		}
@@ -550,12 +550,12 @@ public class Weapons : MonoBehaviour
 	/// </summary>
 	public int[] GetMyWeapons()
 	{
-		int[] array = new int[allWeapons.Count];
+		int[] weapons = new int[allWeapons.Count];
 		for (int i = 0; i < allWeapons.Count; i++)
 		{
-			array[i] = allWeapons[i];
+			weapons[i] = allWeapons[i];
 		}
-		return array;
+		return weapons;
 	}
 
 	/// <summary>
